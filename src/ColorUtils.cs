@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class ColorUtils {
+	public static Color ColorAlpha(Color color, float alpha) {
+		return new Color(color.r, color.g, color.b, alpha);
+	}
+}

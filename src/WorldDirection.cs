@@ -1,0 +1,10 @@
+namespace BriroVia
+{
+    public enum WorldDirection
+    {
+        NORTH,
+        EAST,
+        SOUTH,
+        WEST
+    }
+}
