@@ -41,7 +41,7 @@ public class GameplayTests
         Assert.True(second == null);
     }
 
-    class Behaviour : ArtificialIntelligence
+    class ObservedBehaviour : ArtificialIntelligence
     {
         public bool prioritize;
         public int starts, refreshes, updates;
@@ -61,7 +61,7 @@ public class GameplayTests
         }
     }
 
-    static Behaviour[] Npc(params int[] priorities)
+    static ObservedBehaviour[] Npc(params int[] priorities)
     {
         GameObject gameObject = new GameObject("npc");
         gameObject.SetActive(false);
@@ -69,10 +69,10 @@ public class GameplayTests
         gameObject.AddComponent<WorldObject>();
         gameObject.AddComponent<Character>().definition = new CharacterDefinition();
         gameObject.AddComponent<Npc>();
-        Behaviour[] behaviours = new Behaviour[priorities.Length];
+        ObservedBehaviour[] behaviours = new ObservedBehaviour[priorities.Length];
         for (int i = 0; i < priorities.Length; i++)
         {
-            behaviours[i] = gameObject.AddComponent<Behaviour>();
+            behaviours[i] = gameObject.AddComponent<ObservedBehaviour>();
             behaviours[i].priorityIndex = priorities[i];
         }
         gameObject.SetActive(true);
@@ -84,7 +84,7 @@ public class GameplayTests
     public void AHigherPriorityBehaviourPausesThoseBelowIt()
     {
         Host.Start(Scenes.Meadow);
-        Behaviour[] behaviours = Npc(1, 2);
+        ObservedBehaviour[] behaviours = Npc(1, 2);
         behaviours[1].prioritize = true;
         Host.Run(3);
 
@@ -102,7 +102,7 @@ public class GameplayTests
     public void FlagsFreezingAndFollowingDisableAndOnlyActiveSoftDisablesRefresh()
     {
         Host.Start(Scenes.Meadow);
-        Behaviour behaviour = Npc(0)[0];
+        ObservedBehaviour behaviour = Npc(0)[0];
         Character character = behaviour.GetComponent<Character>();
 
         behaviour.Disable(false);
@@ -112,6 +112,10 @@ public class GameplayTests
         behaviour.Disable(false);
         Host.Run(1);
         Assert.Equal(2, behaviour.refreshes);
+        behaviour.Disable(true);
+        behaviour.Disable(false);
+        Host.Run(1);
+        Assert.Equal(3, behaviour.refreshes);
 
         behaviour.flagName = "awake";
         Host.Run(1);
@@ -125,9 +129,9 @@ public class GameplayTests
         int updates = behaviour.updates;
         Host.Run(1);
 
-        Assert.Equal(3, behaviour.refreshes);
+        Assert.Equal(4, behaviour.refreshes);
         Assert.Equal(updates + 1, behaviour.updates);
-        Assert.Equal(3, updates);
+        Assert.Equal(4, updates);
     }
 
     [Fact]

@@ -9,12 +9,13 @@ public class SessionTests
     {
         Host.Start(Scenes.Title);
         GameSessionHook owner = GameObject.FindObjectOfType<GameSessionHook>();
+        owner.name = "Owner";
 
         SceneManager.LoadScene(Scenes.Title);
         Host.Run(2);
 
         Assert.True(owner != null);
-        Assert.Same(owner, GameObject.FindObjectOfType<GameSessionHook>());
+        Assert.Null(GameObject.Find("Session"));
         Assert.True(Game.Session.inited);
         Assert.False(Game.Session.gameplayInited);
         Assert.Same(owner.gameCamera, Game.Session.gameCamera);
@@ -25,12 +26,13 @@ public class SessionTests
     {
         Host.Start(Scenes.Title);
         GameSessionHook owner = GameObject.FindObjectOfType<GameSessionHook>();
+        owner.name = "Owner";
 
         Host.Press("UiSelect");
 
         Assert.Equal(Scenes.Meadow, Host.Scene);
         Assert.True(Game.Session.gameplayInited);
-        Assert.Same(owner, GameObject.FindObjectOfType<GameSessionHook>());
+        Assert.Null(GameObject.Find("Session"));
         Assert.Same(owner.playerCharacterDefinition, Game.Session.playerAvatar.character.definition);
         Assert.NotSame(owner.playerCharacterDefinition.characterPrefab, Game.Session.playerAvatar.character);
         Assert.Same(Game.Session.playerAvatar, GameObject.FindObjectOfType<PlayerAvatar>());

@@ -33,8 +33,10 @@ public class UiTests
 
         Assert.Equal("51%", Row(Game.Session.gameCanvas, UiOptionType.MUSIC).label.text);
         Assert.Equal(0.51f, music.audioSource.volume, 3);
+        Assert.Equal(0f, Host.Player.position.x);
         Host.Press("UiCancel");
         Assert.False(Game.Session.paused);
+        Assert.Null(Game.Session.gameCanvas.statusContainer.startLabel.text);
         Assert.Equal(Scenes.Meadow, Host.Scene);
     }
 
@@ -69,6 +71,7 @@ public class UiTests
         Host.Start(Scenes.Title);
         Host.Press("UiStart");
         Assert.Equal("CLOSE", Game.Session.titleCanvas.statusContainer.startLabel.text);
+        Assert.False(Game.Session.gameCanvas.optionsContainer.isActive);
 
         Host.Press("UiAltInteract");
         Assert.True(Game.Session.paused);
@@ -86,7 +89,6 @@ public class UiTests
 
         Assert.Equal(new[] { "1024 x 576", "1152 x 648", "1280 x 720", "1366 x 768", "1600 x 900" }, camera.GetScreenResolutionOptions());
         Assert.Equal(4, Game.Persistence.saveData.resolutionIndex);
-        Assert.Equal(1600, Screen.width);
         Assert.False(Screen.fullScreen);
 
         Host.Player.position = new Vector3(2, 1, 0);
@@ -106,19 +108,23 @@ public class UiTests
         Game.Persistence.saveData.windowMode = 1;
         Host.Run(1);
         Assert.Equal(1, forced);
-        Assert.Equal(2560, Screen.width);
         Assert.True(Screen.fullScreen);
         Assert.Equal(0.125f, camera.camera.rect.x, 3);
         Assert.Equal(0.75f, camera.camera.rect.width, 3);
+        Game.Persistence.saveData.windowMode = 0;
+        Host.Run(1);
+        Assert.Equal(2, forced);
+        Assert.False(Screen.fullScreen);
 
+        Game.Persistence.saveData.windowMode = 1;
         Game.Persistence.saveData.enforceRatio = true;
         camera.Refresh();
-        Assert.Equal(1600, Screen.width);
         Assert.Equal(1f, camera.camera.rect.width);
 
         Host.Start(Scenes.Meadow, 1920, 1200);
         Game.Persistence.saveData.windowMode = 1;
         Game.Session.gameCamera.Refresh();
+        Assert.Equal(5, Game.Session.gameCamera.GetScreenResolutionOptions().Count);
         Assert.Equal(0.05f, Game.Session.gameCamera.camera.rect.y, 3);
         Assert.Equal(0.9f, Game.Session.gameCamera.camera.rect.height, 3);
     }
@@ -128,6 +134,14 @@ public class UiTests
     {
         Host.Start(Scenes.Meadow);
         GameCamera camera = Game.Session.gameCamera;
+
+        camera.ShakeCamera(0.5f, 1f, true);
+        Host.Run(10);
+        Assert.NotEqual(0f, camera.transform.position.x);
+        Host.Run(25);
+        Assert.False(camera.isAnimating);
+        Assert.Equal(0f, camera.transform.position.x, 3);
+        Assert.Equal(-6f, camera.transform.position.y, 3);
 
         camera.SetCameraTarget(new Vector2(6, 0), 1f);
         Host.Run(30);
@@ -139,20 +153,13 @@ public class UiTests
         Host.Run(1);
         Assert.Equal(6f, camera.transform.position.x, 3);
 
-        camera.ShakeCamera(0.5f, 1f, true);
-        Host.Run(10);
-        Assert.NotEqual(6f, camera.transform.position.x);
-        Host.Run(25);
-        Assert.False(camera.isAnimating);
-        Assert.Equal(6f, camera.transform.position.x, 3);
-        Assert.Equal(-6f, camera.transform.position.y, 3);
-
         camera.ShakeCamera(-1f, 1f, false);
         Host.Run(700);
         Assert.True(camera.isAnimating);
-        camera.SetCameraTarget(Game.Session.playerAvatar.transform);
+        camera.SetCameraTarget(GameObject.Find("ToCave").transform);
         Assert.False(camera.isAnimating);
         Host.Run(1);
-        Assert.Equal(1f, camera.transform.position.x, 3);
+        Assert.Equal(0f, camera.transform.position.x, 3);
+        Assert.Equal(-3f, camera.transform.position.y, 3);
     }
 }

@@ -16,7 +16,7 @@ public class WorldTests
         Host.Player.position = waypoint.transform.position;
         Host.Run(2);
         bool travelled = Host.Scene != Scenes.Meadow;
-        Host.Player.position = Vector3.zero;
+        Host.Player.position = new Vector3();
         Host.Run(2);
         return travelled;
     }
@@ -30,17 +30,21 @@ public class WorldTests
         ToCave().killFollowCharacters.Add(follower);
         Waypoint entered = null;
         ToCave().WaypointEnterEvent += w => entered = w;
+        ToCave().fadeBgMusic = true;
+        AudioLink music = Game.Session.Audio.Play(AudioCategory.MUSIC, AudioClip.Create("song", 60, 1, 1, false), 1f, 1f, true);
 
-        Game.Input.SetAxis("Vertical", 1);
-        Host.Run(55);
-        Game.Input.SetAxis("Vertical", 0);
-        Host.Run(2);
+        Host.Player.position = new Vector3(-2, 3, 0);
+        Game.Input.SetAxis("Horizontal", 1);
+        Host.Run(30);
+        Game.Input.SetAxis("Horizontal", 0);
+        Host.Run(20);
 
         Assert.Equal(Scenes.Cave, Host.Scene);
         Assert.Equal(-2.5f, Host.Player.position.y, 3);
         Assert.Equal(WorldDirection.NORTH, Game.Session.playerAvatar.character.verticalDirection);
         Assert.NotNull(entered);
         Assert.Empty(Game.Session.Player.followCharacters);
+        Assert.True(music.IsComplete());
     }
 
     [Fact]
@@ -53,6 +57,7 @@ public class WorldTests
         Game.Session.Player.worldObjects["gate"] = new WorldObjectPlayerData(new List<string> { "open" });
 
         Assert.False(Enters(waypoint));
+        Assert.True(Game.Session.Logic.IsConditionListMet(waypoint.conditions.GetRange(0, 1), false));
         waypoint.orCheck = true;
         Game.Session.paused = true;
         Assert.False(Enters(waypoint));
@@ -66,7 +71,7 @@ public class WorldTests
         Host.Start(Scenes.Meadow);
         WorldObject tree = Host.WorldObject("tree", new Vector3(0, 1.5f, 0));
         WorldObject shadow = Host.WorldObject("tree_shadow", new Vector3(0, 1, 0), w => w.underLayer = true);
-        WorldObject rug = Host.WorldObject("rug", Vector3.zero, w => w.underLayer = true);
+        WorldObject rug = Host.WorldObject("rug", new Vector3(), w => w.underLayer = true);
         Host.Run(1);
 
         Assert.Equal("World", tree.spriteRenderer.sortingLayerName);
@@ -180,7 +185,7 @@ public class WorldTests
             shadow.transform.parent = w.transform;
             shadow.AddComponent<SpriteRenderer>();
         });
-        WorldObject inside = Host.WorldObject("rock", Vector3.zero);
+        WorldObject inside = Host.WorldObject("rock", new Vector3());
         Host.Run(1);
         world.abyssEdgeEast = 0;
         WorldObject skipped = Host.WorldObject("rock", new Vector3(0, 11.5f, 0));
@@ -199,13 +204,13 @@ public class WorldTests
     public void PlayerDataIsKeptByUniqueIdAcrossScenes()
     {
         Host.Start(Scenes.Meadow);
-        WorldObject chest = Host.WorldObject("chest", Vector3.zero, w => w.gameObject.AddComponent<UniqueId>().uId = "chest");
-        WorldObject unnamed = Host.WorldObject("chest", Vector3.zero);
+        WorldObject chest = Host.WorldObject("chest", new Vector3(), w => w.gameObject.AddComponent<UniqueId>().uId = "chest");
+        WorldObject unnamed = Host.WorldObject("chest", new Vector3());
         chest.playerData.flags.Add("opened");
         unnamed.playerData.flags.Add("opened");
 
         Enters(ToCave());
-        WorldObject again = Host.WorldObject("chest", Vector3.zero, w => w.gameObject.AddComponent<UniqueId>().uId = "chest");
+        WorldObject again = Host.WorldObject("chest", new Vector3(), w => w.gameObject.AddComponent<UniqueId>().uId = "chest");
 
         Assert.Equal(new[] { "opened" }, again.playerData.flags);
         Assert.Single(Game.Session.Player.worldObjects);

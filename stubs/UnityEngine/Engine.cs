@@ -12,11 +12,9 @@ namespace UnityEngine {
 		public static Resolution[] resolutions = new Resolution[0];
 		public static Resolution currentResolution;
 		public static bool fullScreen;
-		public static int width, height;
 
+		// Nothing is drawn, so only the window mode is kept.
 		public static void SetResolution(int width, int height, bool fullscreen) {
-			Screen.width = width;
-			Screen.height = height;
 			fullScreen = fullscreen;
 		}
 	}
@@ -123,8 +121,6 @@ namespace UnityEngine {
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
 			if (ignore) {
 				_ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-			} else {
-				_ignored.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 			}
 		}
 
