@@ -140,10 +140,6 @@ namespace UnityEngine {
 			get { return (Transform)components[0]; }
 		}
 
-		public bool activeSelf {
-			get { return _active; }
-		}
-
 		public bool activeInHierarchy {
 			get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
