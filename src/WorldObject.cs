@@ -61,7 +61,7 @@ public class WorldObject : MonoBehaviour
             Transform findParent = transform;
             // Climbs while the parent still has a WorldObject and returns the topmost one in that
             // chain.
-            while (findParent.parent.GetComponent<WorldObject>() != null)
+            while (findParent.parent != null && findParent.parent.GetComponent<WorldObject>() != null)
                 findParent = findParent.parent;
 
             return findParent.GetComponent<WorldObject>();
@@ -297,7 +297,7 @@ public class WorldObject : MonoBehaviour
             return;
 
         // Re-parent because there could be a project body in between.
-        while (transform.parent.GetComponent<WorldObject>() != null)
+        while (transform.parent != null && transform.parent.GetComponent<WorldObject>() != null)
             transform.parent = transform.parent.parent;
 
         _parentWorldObject = null;

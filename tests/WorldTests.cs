@@ -99,6 +99,13 @@ public class WorldTests
         Host.Run(1);
         Assert.False(shadow.isChild);
         Assert.Equal(-150, shadow.sortOrder);
+
+        // The topmost world object may stand at the scene root.
+        tree.transform.parent = null;
+        Assert.Same(tree, rug.rootParent);
+        rug.DetachFromParent();
+        Assert.Null(rug.transform.parent);
+        Assert.False(rug.isChild);
     }
 
     static WorldObject Sign(Vector3 position)
