@@ -122,7 +122,7 @@ public class GameCamera : MonoBehaviour {
 			}
 
 			if (!Game.Persistence.saveData.enforceRatio) {
-				float userWindowAspectRatio = (float)_maxWidth / (float)_maxHeight;
+				float userWindowAspectRatio = (float)_maxWidth / _maxHeight;
 				float scaleHeight;
 				float scaleWidth;
 				

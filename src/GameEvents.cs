@@ -16,8 +16,7 @@ public class GameEvents {
 
 	public void AddListener<T>(EventDelegate<T> del) where T : GameEvent {
 		if (_delegates.ContainsKey(typeof(T))) {
-			Delegate tempDel = _delegates[typeof(T)];
-			_delegates[typeof(T)] = Delegate.Combine(tempDel, del);
+			_delegates[typeof(T)] = Delegate.Combine(_delegates[typeof(T)], del);
 		} else {
 			_delegates[typeof(T)] = del;
 		}

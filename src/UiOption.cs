@@ -72,10 +72,10 @@ public class UiOption : MonoBehaviour, ISelectHandler
                 // Each step is 1%. For example, 0.50 + 1/100 = 0.51, which Refresh shows as "51%".
                 // The clamp lands exactly on 0 or 1, so the <= and >= checks in IsAtValueLimit
                 // hold at the ends.
-                Game.Persistence.saveData.musicVol = Mathf.Clamp(Game.Persistence.saveData.musicVol + (float) direction / 100.0f, 0, 1);
+                Game.Persistence.saveData.musicVol = Mathf.Clamp(Game.Persistence.saveData.musicVol + direction / 100.0f, 0, 1);
                 break;
             case UiOptionType.SOUND:
-                Game.Persistence.saveData.soundVol = Mathf.Clamp(Game.Persistence.saveData.soundVol + (float) direction / 100.0f, 0, 1);
+                Game.Persistence.saveData.soundVol = Mathf.Clamp(Game.Persistence.saveData.soundVol + direction / 100.0f, 0, 1);
                 break;
             case UiOptionType.RESOLUTION:
                 Game.Persistence.saveData.resolutionIndex = Mathf.Clamp(Game.Persistence.saveData.resolutionIndex + direction, 0, _optionTexts.Count -1);
