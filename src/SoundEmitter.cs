@@ -10,7 +10,6 @@ public class SoundEmitter : MonoBehaviour
     public float maxDistance;
     
     private AudioLink _audioLink;
-    private Vector3 _offsetVector = new Vector3(0, 6, 6);
     
     private void Start()
     {
@@ -27,16 +26,16 @@ public class SoundEmitter : MonoBehaviour
         
         // Distance is measured to a point offset (0, 6, 6) from the camera, not to the camera
         // itself.
-        var d = Vector3.Distance(transform.position, Game.Session.gameCamera.transform.position + _offsetVector);
-        if (d > maxDistance)
+        var distance = Vector3.Distance(transform.position, Game.Session.gameCamera.transform.position + Game.Session.gameCamera.offsetVector);
+        if (distance > maxDistance)
         {
             _audioLink.VolumeTo(0, 0);
             return;   
         }
         // Linear falloff from full volume at distance 0 to silence at maxDistance. Example:
-        // maxDistance 10, d 4 gives 0.6 × sfx.volume.
-        var s = Mathf.Lerp(0, sfx.volume, 1 - Mathf.InverseLerp(0, maxDistance, d));
-        _audioLink.VolumeTo(s, 0);
+        // maxDistance 10, distance 4 gives 0.6 × sfx.volume.
+        var volume = Mathf.Lerp(0, sfx.volume, 1 - Mathf.InverseLerp(0, maxDistance, distance));
+        _audioLink.VolumeTo(volume, 0);
     }
 
     public void EmitSound()
